@@ -1,0 +1,82 @@
+using MealApi.Sources;
+using Newtonsoft.Json;
+using RestSharp;
+using RestSharp.Serialization.Json;
+using System;
+
+namespace MealApi.Connection
+{
+    public class RequestApi
+    {
+        protected string BaseUrl = "http://mealserver.example";
+        
+        private String access_token = "YOUR_ACCESS_TOKEN";
+
+        public ApiResponse Execute<T>(RestRequest request) where T : new()
+        {
+
+            ApiResponse response = new ApiResponse();
+
+            var client = new RestClient();
+            client.BaseUrl = new Uri(BaseUrl);
+
+            request.AddParameter("Authorization", string.Format("Bearer " + access_token), ParameterType.HttpHeader);
+
+            var queryResult = client.Execute<T>(request);
+
+            if (queryResult.ErrorException != null)
+            {
+                const string message = "Error retrieving response. Check inner details for more info.";
+                var MealApiException = new ApplicationException(message, queryResult.ErrorException);
+                throw MealApiException;
+            }else
+            {
+                
+                if(queryResult.StatusCode != System.Net.HttpStatusCode.OK)
+                {
+                    response = new JsonDeserializer().Deserialize<ApiResponse>(queryResult);
+                    response.success = false;
+                }
+                else
+                {
+                    response.success = true;
+                }
+
+                response.data = queryResult.Data;
+
+
+            }
+
+            
+
+            return response;
+        }
+
+        public ApiResponse ExecuteNonResult(RestRequest request)
+        {
+
+            ApiResponse response = new ApiResponse();
+
+            var client = new RestClient();
+            client.BaseUrl = new Uri(BaseUrl);
+
+            request.AddParameter("Authorization", string.Format("Bearer " + access_token), ParameterType.HttpHeader);
+
+            IRestResponse queryResult = client.Execute(request);
+
+            response = new JsonDeserializer()
+                .Deserialize<ApiResponse>(queryResult);
+
+            if(queryResult.StatusCode != System.Net.HttpStatusCode.OK)
+            {
+                response.success = false;
+            }
+            else
+            {
+                response.success = true;
+            }
+
+            return response;
+        }
+    }
+}
