@@ -8,7 +8,7 @@ namespace MealApi.Connection
 {
     public class RequestApi
     {
-        protected string BaseUrl = "http://mealserver.example";
+        protected string BaseUrl = Environment.GetEnvironmentVariable("MEALAPI_BASE_URL") ?? "http://mealserver.example";
         
         private String access_token = "YOUR_ACCESS_TOKEN";
 
