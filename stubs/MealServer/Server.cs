@@ -5,6 +5,9 @@ using Microsoft.AspNetCore.Http;
 using Microsoft.Extensions.DependencyInjection;
 using System;
 using System.Collections.Generic;
+using System.Globalization;
+using System.Linq;
+using System.Text.Json;
 using System.Text.Json.Serialization;
 using System.Threading.Tasks;
 
@@ -77,7 +80,96 @@ namespace MealServer
                 return message(200, meal_type.name + " claimed for " + employee.name + ".");
             });
 
+            app.MapPost("/api/save-fingerprint", async (HttpRequest request) =>
+            {
+                var form = await request.ReadFormAsync();
+                var employee = store.employees.Find(e => e.id_number == form["id_number"].ToString());
+                if (employee == null)
+                {
+                    return message(404, "Employee not found.");
+                }
+                if (String.IsNullOrEmpty(form["template"]))
+                {
+                    return message(422, "The template is empty.");
+                }
+
+                store.templates.Add(new FingerPrintTemplate { id = store.templates.Count + 1, template = form["template"], employee_id = int.Parse(employee.id), id_number = employee.id_number });
+                return message(200, "Fingerprint saved for " + employee.name + ".");
+            });
+
+            app.MapPost("/api/get-fingerprints/{supplier_id}", (int supplier_id) =>
+            {
+                var supplier = store.suppliers.Find(s => s.id == supplier_id);
+                return supplier == null ? message(404, "Supplier not found.")
+                    : Results.Json(store.templates.FindAll(t => store.employees.Exists(e => e.id_number == t.id_number && e.factory == supplier.factory)));
+            });
+
+            app.MapPost("/api/supplier-meal-logs/{supplier_id}", async (int supplier_id, HttpRequest request) =>
+                Results.Json(await claimed_through(store, supplier_id, request)));
+
+            app.MapPost("/api/employees-meal-logs/{supplier_id}", async (int supplier_id, HttpRequest request) =>
+                Results.Json((await claimed_through(store, supplier_id, request))
+                    .GroupBy(l => l.employee)
+                    .Select(g => new EmployeeMealCount { name = g.Key.name, claiming_count = g.Count() })));
+
+            app.MapPost("/api/biometric-machines/{user_id}", (int user_id) =>
+            {
+                var user = store.users.Find(u => u.id == user_id);
+                return user == null ? message(404, "User not found.") : Results.Json(store.machines.FindAll(m => m.factory == user.factory));
+            });
+
+            app.MapPost("/api/attendance/upload", async (HttpRequest request) =>
+            {
+                var form = await request.ReadFormAsync();
+                var user = store.users.Find(u => u.id.ToString() == form["user_id"].ToString());
+                if (user == null)
+                {
+                    return message(404, "User not found.");
+                }
+
+                List<Attendance> logs;
+                try
+                {
+                    logs = JsonSerializer.Deserialize<List<Attendance>>(form["logs"].ToString(), new JsonSerializerOptions(JsonSerializerDefaults.Web)) ?? throw new JsonException();
+                }
+                catch (JsonException)
+                {
+                    return message(422, "The attendance logs can't be read.");
+                }
+
+                if (!store.attendances.ContainsKey(user.id))
+                {
+                    store.attendances[user.id] = new List<Attendance>();
+                }
+                store.attendances[user.id].AddRange(logs);
+                return message(200, logs.Count + " attendance logs stored.");
+            });
+
             return app;
+        }
+
+        // The meal logs claimed through a supplier, filtered by the meal_type, from and to fields where sent.
+        private static async Task<List<MealLog>> claimed_through(Store store, int supplier_id, HttpRequest request)
+        {
+            var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
+            var logs = store.meal_logs.Where(l => l.claimed == true && l.supplier_id == supplier_id);
+
+            if (form.ContainsKey("meal_type"))
+            {
+                logs = logs.Where(l => l.type_id.ToString() == form["meal_type"].ToString());
+            }
+            if (form.ContainsKey("from"))
+            {
+                var from = DateTime.Parse(form["from"], CultureInfo.InvariantCulture);
+                logs = logs.Where(l => l.claimed_at.Value.Date >= from);
+            }
+            if (form.ContainsKey("to"))
+            {
+                var to = DateTime.Parse(form["to"], CultureInfo.InvariantCulture);
+                logs = logs.Where(l => l.claimed_at.Value.Date <= to);
+            }
+
+            return logs.ToList();
         }
 
         private static IResult message(int status, String text)

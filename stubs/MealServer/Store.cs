@@ -16,6 +16,8 @@ namespace MealServer
         public List<Employee> employees { get; set; }
         public List<Machine> machines { get; set; }
         public List<MealLog> meal_logs { get; set; } = new List<MealLog>();
+        public List<FingerPrintTemplate> templates { get; set; } = new List<FingerPrintTemplate>();
+        public Dictionary<int, List<Attendance>> attendances { get; set; } = new Dictionary<int, List<Attendance>>();
 
         public static Store load(String path)
         {
