@@ -152,7 +152,7 @@ namespace MealServer
         private static async Task<List<MealLog>> claimed_through(Store store, int supplier_id, HttpRequest request)
         {
             var form = request.HasFormContentType ? await request.ReadFormAsync() : FormCollection.Empty;
-            var logs = store.meal_logs.Where(l => l.claimed == true && l.supplier_id == supplier_id);
+            var logs = store.employees.SelectMany(e => e.meal_logs).Where(l => l.claimed == true && l.supplier_id == supplier_id);
 
             if (form.ContainsKey("meal_type"))
             {

@@ -15,7 +15,6 @@ namespace MealServer
         public List<MealType> meal_types { get; set; }
         public List<Employee> employees { get; set; }
         public List<Machine> machines { get; set; }
-        public List<MealLog> meal_logs { get; set; } = new List<MealLog>();
         public List<FingerPrintTemplate> templates { get; set; } = new List<FingerPrintTemplate>();
         public Dictionary<int, List<Attendance>> attendances { get; set; } = new Dictionary<int, List<Attendance>>();
 
@@ -28,13 +27,14 @@ namespace MealServer
                 user.supplier = store.suppliers.Find(s => s.id == user.supplier_id);
             }
 
+            var meal_log_count = 0;
             foreach (var employee in store.employees.Where(e => e.active && e.allowed))
             {
                 foreach (var meal_type in store.meal_types.Where(m => m.automatic))
                 {
-                    var log = new MealLog
+                    employee.meal_logs.Add(new MealLog
                     {
-                        id = (store.meal_logs.Count + 1).ToString(),
+                        id = (++meal_log_count).ToString(),
                         type_id = meal_type.id,
                         employee_id = int.Parse(employee.id),
                         employee = employee,
@@ -43,9 +43,7 @@ namespace MealServer
                         expired_at = DateTime.Today.AddDays(1).AddTicks(-1),
                         claimed = false,
                         created_at = DateTime.Now
-                    };
-                    store.meal_logs.Add(log);
-                    employee.meal_logs.Add(log);
+                    });
                 }
             }
 
