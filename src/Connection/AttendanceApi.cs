@@ -10,7 +10,7 @@ namespace MealApi.Connection
     {
         private static RequestApi rq = new RequestApi();
 
-        public static void upload(List<Attendance> attendances, int user_id)
+        public static ApiResponse upload(List<Attendance> attendances, int user_id)
         {
             try
             {
@@ -22,7 +22,7 @@ namespace MealApi.Connection
                 request.AddParameter("user_id", user_id);
                 request.AddParameter("logs", JsonConvert.SerializeObject(attendances));
 
-                rq.ExecuteNonResult(request);
+                return rq.ExecuteNonResult(request);
             }
             catch(Exception e)
             {

@@ -3,6 +3,7 @@ using Newtonsoft.Json;
 using RestSharp;
 using RestSharp.Serialization.Json;
 using System;
+using System.Runtime.Serialization;
 
 namespace MealApi.Connection
 {
@@ -34,7 +35,14 @@ namespace MealApi.Connection
                 
                 if(queryResult.StatusCode != System.Net.HttpStatusCode.OK)
                 {
-                    response = new JsonDeserializer().Deserialize<ApiResponse>(queryResult);
+                    try
+                    {
+                        response = new JsonDeserializer().Deserialize<ApiResponse>(queryResult);
+                    }
+                    catch (SerializationException)
+                    {
+                        // A reply without a JSON body has no message to read; it is still a failure.
+                    }
                     response.success = false;
                 }
                 else
@@ -64,8 +72,15 @@ namespace MealApi.Connection
 
             IRestResponse queryResult = client.Execute(request);
 
-            response = new JsonDeserializer()
-                .Deserialize<ApiResponse>(queryResult);
+            try
+            {
+                response = new JsonDeserializer()
+                    .Deserialize<ApiResponse>(queryResult);
+            }
+            catch (SerializationException)
+            {
+                // No reply, or one without a JSON body: no message to read, and success follows the status.
+            }
 
             if(queryResult.StatusCode != System.Net.HttpStatusCode.OK)
             {

@@ -117,5 +117,12 @@ namespace MealApi.Tests
 
             Assert.Throws<ApplicationException>(() => new NoServerApi().Execute<List<MealType>>(request));
         }
+
+        [Fact]
+        public void reply_without_a_json_body_is_a_failure()
+        {
+            Assert.False(new RequestApi().Execute<List<MealType>>(new RestRequest("/api/no-such-route", Method.POST)).success);
+            Assert.False(new NoServerApi().ExecuteNonResult(new RestRequest("/api/claim-meal", Method.POST)).success);
+        }
     }
 }

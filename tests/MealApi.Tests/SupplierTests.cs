@@ -111,13 +111,19 @@ namespace MealApi.Tests
         [Fact]
         public void uploaded_attendance_reaches_the_store()
         {
-            AttendanceApi.upload(new List<Attendance>
+            var response = AttendanceApi.upload(new List<Attendance>
             {
                 new Attendance { biometric_id = "101", log_date = DateTime.Today.AddHours(8), state = 0 },
                 new Attendance { biometric_id = "102", log_date = DateTime.Today.AddHours(17), state = 1 }
             }, 3);
 
+            Assert.True(response.success);
             Assert.Equal(new[] { "101", "102" }, server.store.attendances[3].Select(a => a.biometric_id));
+
+            var refused = AttendanceApi.upload(new List<Attendance>(), 99);
+
+            Assert.False(refused.success);
+            Assert.Equal("User not found.", refused.message);
         }
     }
 }
