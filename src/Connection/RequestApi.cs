@@ -28,8 +28,7 @@ namespace MealApi.Connection
             if (queryResult.ErrorException != null)
             {
                 const string message = "Error retrieving response. Check inner details for more info.";
-                var MealApiException = new ApplicationException(message, queryResult.ErrorException);
-                throw MealApiException;
+                throw new ApplicationException(message, queryResult.ErrorException);
             }else
             {
                 
